@@ -1,0 +1,5 @@
+[System.Serializable]
+public class IntroEntry {
+    public string Text;
+    public bool ShowsCharacters;
+}
