@@ -14,19 +14,12 @@ public class ScriptTests
 
     public ScriptTests()
     {
-        Engine.Reset();
         Statics.Reset();
-        var rotator = new GameObject("Rotator").AddComponent<CharactersRotator>();
-        rotator.StartingCharacters.Add(new Character { Id = "bob" });
-        rotator.StartingCharacters.Add(new Character { Id = "ann" });
-        new GameObject("Characters").AddComponent<CharactersContainer>();
-        new GameObject("Localization").AddComponent<LocalizationManager>();
-        new GameObject("Queue").AddComponent<BlackoutEventQueue>();
-        var window = new GameObject("Window").AddComponent<BlackoutWindow>();
-        message = window.MessageText = window.gameObject.AddComponent<Text>();
-        click = new GameObject("Audio").AddComponent<AudioSource>();
-        click.clip = new AudioClip { name = "click" };
-        click.gameObject.AddComponent<AudioManager>().Sounds = new[] { click };
+        Statics.IntroShown = true;
+        Player.Start();
+        SceneTests.Run("wait 1.1", "click PlayBtn", "wait 1");
+        message = UnityEngine.Object.FindObjectOfType<BlackoutWindow>().MessageText;
+        click = UnityEngine.Object.FindObjectsOfType<AudioSource>().First(s => s.name == "click");
     }
 
     private static Character Bob { get { return CharactersRotator.Instance.Characters[0]; } }
@@ -66,7 +59,7 @@ public class ScriptTests
         TemporaryStaticGameActions.Do("ModifyStat stamina bob -10\nMs h ALL 5\nMs sa ann -1");
 
         Assert.Equal(90, Bob.Stamina);
-        Assert.Equal(new[] { 105f, 105f }, CharactersRotator.Instance.Characters.Select(c => c.Health));
+        Assert.Equal(new[] { 105f, 105f, 105f }, CharactersRotator.Instance.Characters.Select(c => c.Health));
         Assert.Equal(99, CharactersRotator.Instance.Characters[1].Satiety);
         Assert.Contains("Unknown stat", Errors(() => TemporaryStaticGameActions.Do("ModifyStat luck bob 1")));
     }
@@ -162,7 +155,7 @@ public class ScriptTests
     [Fact]
     public void StatInfoByExactName()
     {
-        var graphics = new GameObject("Graphics").AddComponent<GraphicManager>();
+        var graphics = GraphicManager.Instance;
         Assert.Equal("satiety", graphics.GetStatInfo("satiety").StatName);
         Assert.Equal(new Vector2(0, 0), graphics.GetStatInfo("health").GetEmptyPixels(true));
         Assert.Throws<InvalidOperationException>(() => graphics.GetStatInfo("Health"));
