@@ -50,6 +50,7 @@ public class GameIntro : MonoBehaviour {
         else
         {
             // Past the last entry the intro ends by loading the game scene.
+            Statics.IntroShown = true;
             fadingSceneLoader.FadeLoadScene("Game");
         }
 	}

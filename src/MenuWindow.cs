@@ -17,6 +17,7 @@ public class MenuWindow : MonoBehaviour {
     }
 	
 	private void StartTheGame () {
+        Statics.Reset();
 
         // Skips the intro once it has been shown.
         if (Statics.IntroShown)

@@ -32,6 +32,7 @@ public class TravelManager : ManagerBase<TravelManager> {
     public void Move(float meters)
     {
         HideElements();
+        Statics.DistanceInKm += (int)Math.Round(meters / 1000);
         Debug.Log("Move speed: " + MoveSpeedPixelPerSecond);
         Statics.TravelMoveSpeed = MoveSpeedPixelPerSecond;
         // Despite the name, meters is divided by a pixel speed, so the result is the seconds the

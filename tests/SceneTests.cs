@@ -45,10 +45,6 @@ public class SceneTests
         Assert.DoesNotContain("gui overlay", Run("wait 1.5", "show"));
 
         Player.Start();
-        Statics.IntroShown = true;
-        Assert.StartsWith("scene Game\n", Run("wait 1.1", "click PlayBtn", "wait 1", "show"));
-
-        Player.Start();
         Run("wait 1.1", "click ExitBtn");
         Assert.True(Application.quitRequested);
     }
@@ -68,6 +64,9 @@ public class SceneTests
         Assert.Contains("image Bob(Clone)", last);
         Assert.Contains("image Joe(Clone)", last);
         Assert.StartsWith("scene Game\n", Run("click NextBtn", "wait 1", "show"));
+
+        Player.Start();
+        Assert.StartsWith("scene Game\n", Run("wait 1.1", "click PlayBtn", "wait 1", "show"));
     }
 
     [Fact]
@@ -121,6 +120,7 @@ public class SceneTests
     {
         ToGame();
         Assert.Contains("image Sun at (240,", Run("show"));
+        Assert.Equal("False\n", Run("check Distance 5"));
         var travelling = Run("do Travel 5000", "wait 2", "show");
         Assert.DoesNotContain("text Message", travelling);
         Assert.DoesNotContain("CharacterPanel", travelling);
@@ -130,6 +130,7 @@ public class SceneTests
         Assert.Contains("text Message", back);
         Assert.Contains("text CharacterPanel(Clone): bob", back);
         Assert.Contains("image Sun at (181,", back);
+        Assert.Equal("True\n", Run("check Distance 5"));
         var stopped = RoadX();
         Run("wait 1");
         Assert.Equal(stopped, RoadX());
@@ -170,5 +171,47 @@ public class SceneTests
         Assert.Contains("<color=#FF0000FF>asd</color>", Run("key DownArrow", "show"));
         Assert.Contains("ConsoleText: <color=#0000FFFF>asd/: </color>\n", Run("key Return", "show"));
         Assert.Contains("ConsoleText: <color=#0000FFFF>: </color>\n    asd\n    aaaaa\n    xz\n", Run("key F12", "show"));
+    }
+
+    [Fact]
+    public void PlayClearsTheLastRun()
+    {
+        Statics.LastEventTags = null;
+        Statics.DistanceInKm = 7;
+        Statics.EventsExecuted = 4;
+        Run("wait 1.1");
+        CharactersRotator.Instance.Characters[0].Health = 0;
+        Run("click PlayBtn");
+        Assert.Equal("False\n", Run("check InLastEventTags rain"));
+        Assert.Equal(0, Statics.DistanceInKm);
+        Assert.Equal(0, Statics.EventsExecuted);
+        Assert.Equal(100, CharactersRotator.Instance.Characters[0].Health);
+    }
+
+    [Fact]
+    public void TurnsShowDueEventsApplyBuffsAndMoveTheClock()
+    {
+        ToGame();
+        var sun = Object.FindObjectOfType<TravelManager>().SunObject.transform;
+        var first = Run("do SetFutureEvent storm 1 2", "do ApplyBuff health bob -5 2", "click NextBtn", "show");
+        Assert.Contains("bob health 95 stamina 100 satiety 100 morale 100 IsHurt", first);
+        var second = Run("click NextBtn", "show");
+        Assert.Contains("text Message: \n", second);
+        Assert.Contains("gui label Executed events: 2", second);
+
+        var third = Run("click NextBtn", "wait 5", "show");
+        Assert.Contains("text Message: A storm breaks over the road.", third);
+        Assert.Contains("bob health 90 stamina 100 satiety 100 morale 100 \n", third);
+        Assert.InRange(sun.position.x, 240 - 3 * 89, 240 - 3 * 30);
+        Assert.Contains("text Message: \n", Run("click NextBtn", "show"));
+    }
+
+    [Fact]
+    public void NoTurnAfterTheGameIsLost()
+    {
+        ToGame();
+        var lost = Run("do LoseWithMessage Starved", "click NextBtn", "show");
+        Assert.Contains("text Message: Nobody had anything left to eat.", lost);
+        Assert.Contains("Executed events: 0", lost);
     }
 }

@@ -14,7 +14,6 @@ public class ScriptTests
 
     public ScriptTests()
     {
-        Statics.Reset();
         Statics.IntroShown = true;
         Player.Start();
         SceneTests.Run("wait 1.1", "click PlayBtn", "wait 1");

@@ -120,6 +120,7 @@ public static class Scenes
 
         var window = Make<BlackoutWindow>("BlackoutWindow");
         window.MessageText = Make<Text>("Message", window.transform);
+        window.NextBtn = LabelledButton("NextBtn", window.transform, "Next");
         var characters = Make<CharactersContainer>("Characters");
         characters.CharacterPanelPrefab = Make<Text>("CharacterPanel", Inactive("Prefabs").transform).gameObject;
         characters.CharacterPanelPrefab.AddComponent<CharacterPanel>();
