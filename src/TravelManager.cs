@@ -49,7 +49,7 @@ public class TravelManager : ManagerBase<TravelManager> {
 
     public void SetTime(int hour)
     {
-        // Only whole hours count; the current minutes are ignored.
+        // Whole hours from the start of the current hour.
         var minutesFromNowToDestination = (hour - currentTimeOfTheDay.Hour) * 60;
 
         if(minutesFromNowToDestination < 0)
@@ -58,8 +58,7 @@ public class TravelManager : ManagerBase<TravelManager> {
             // 6) * 60 = 600 minutes.
             minutesFromNowToDestination = ((24 - currentTimeOfTheDay.Hour) + hour) * 60;
         }
-        // Adds to the pending destination, so repeated calls stack up.
-        destinationTimeOfTheDay = destinationTimeOfTheDay.AddMinutes(minutesFromNowToDestination);
+        destinationTimeOfTheDay = currentTimeOfTheDay.AddMinutes(minutesFromNowToDestination - currentTimeOfTheDay.Minute);
 
         // Only one cycle coroutine runs at a time; a running loop picks up the later destination
         // itself.

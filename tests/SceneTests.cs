@@ -143,7 +143,7 @@ public class SceneTests
         var evening = Run("do SetTime 20", "wait 6", "show");
         Assert.Contains("image Sun at (-120,", evening);
         Assert.Contains("image Sky at (0, 0) alpha 1.00", evening);
-        var night = Run("wait 6.1", "show");
+        var night = Run("do SetTime 20", "wait 6.1", "show");
         Assert.Contains("image Sun at (-479,", night);
         Assert.Contains("image Moon at (241,", night);
         Assert.Contains("image Sky at (0, 0) alpha 0.00", night);
