@@ -12,7 +12,7 @@ public class HyperConsole
 	public void AddNode(string path, Sprite icon = null)
 	{
 		var parts = SplitPath(path);
-		MoveToNode(root, parts);
+		MoveToNode(root, parts, true, icon);
 	}
 
 	public void AddAction(string path, string name, System.Action action, Sprite icon = null)
@@ -35,10 +35,10 @@ public class HyperConsole
 	}
 
 	/// <summary>
-	/// Walks the path one part at a time and creates missing nodes on the way unless
-	/// allowToCreateNodes is false; it consumes the given list.
+	/// Walks the path one part at a time and creates missing nodes on the way, the last with the
+	/// given icon, unless allowToCreateNodes is false; it consumes the given list.
 	/// </summary>
-	private HyperNode MoveToNode(HyperNode node, List<string> parts, bool allowToCreateNodes = true)
+	private HyperNode MoveToNode(HyperNode node, List<string> parts, bool allowToCreateNodes = true, Sprite icon = null)
 	{
 		if(parts.Count == 0)
 		{
@@ -51,7 +51,7 @@ public class HyperConsole
 		{
 			if(allowToCreateNodes)
 			{
-				child = new HyperNode(parts[0]);
+				child = new HyperNode(parts[0], parts.Count == 1 ? icon : null);
 				node.Add(child);
 			}
 			else
@@ -62,7 +62,7 @@ public class HyperConsole
 
 		parts.RemoveAt(0);
 
-		return MoveToNode(child, parts, allowToCreateNodes);
+		return MoveToNode(child, parts, allowToCreateNodes, icon);
 	}
 
 	private List<string> SplitPath(string path)

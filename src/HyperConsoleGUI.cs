@@ -83,9 +83,17 @@ public class HyperConsoleGUI: MonoBehaviour
 		{
 			return;
 		}
+		var action = console.GetRecomendations(path, key)[recIndex] as HyperAction;
+		if(action != null)
+		{
+			action.Invoke();
+			return;
+		}
 		// Path text always ends in '/', which Back and SplitPath both expect.
 		path += choosenRecomendation + "/";
 		input.text = string.Empty;
+		// The field fires no change event when it was empty already.
+		OnValueChanged(input.text);
 
 	}
 
@@ -135,6 +143,7 @@ public class HyperConsoleGUI: MonoBehaviour
 			result += parts[i] + "/";
 		}
 		path = result;
+		recIndex = -1;
 		UpdateRecomendations();
 	}
 }
@@ -194,5 +203,13 @@ public class HyperAction: AHyperElement
 		this.name = name;
 		this.action = action;
 		this.icon = icon;
+	}
+
+	public void Invoke()
+	{
+		if(action != null)
+		{
+			action();
+		}
 	}
 }

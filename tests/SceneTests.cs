@@ -167,10 +167,17 @@ public class SceneTests
     public void ConsoleFiltersChoosesEntersAndGoesBack()
     {
         ToGame();
+        foreach (var name in new[] { "b", "c", "d", "e" })
+        {
+            Object.FindObjectOfType<HyperConsoleGUI>().console.AddNode("asd/" + name);
+        }
         Assert.Contains("ConsoleText: <color=#0000FFFF>: a</color>\n    asd\n    aaaaa\n", Run("type a", "show"));
         Assert.Contains("<color=#FF0000FF>asd</color>", Run("key DownArrow", "show"));
         Assert.Contains("ConsoleText: <color=#0000FFFF>asd/: </color>\n", Run("key Return", "show"));
-        Assert.Contains("ConsoleText: <color=#0000FFFF>: </color>\n    asd\n    aaaaa\n    xz\n", Run("key F12", "show"));
+        var root = "ConsoleText: <color=#0000FFFF>: </color>\n    asd\n    aaaaa\n    xz\n";
+        Assert.Contains(root, Run("key F12", "show"));
+        Assert.Contains("asd/: </color>\n    b\n", Run("key DownArrow", "key Return", "show"));
+        Assert.Contains(root, Run("key DownArrow", "key DownArrow", "key DownArrow", "key DownArrow", "key F12", "show"));
     }
 
     [Fact]
