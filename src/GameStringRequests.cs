@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 
 public static class GameStringRequests
@@ -14,7 +15,7 @@ public static class GameStringRequests
 				return "a";
 
 			case "rand":
-				var chance = float.Parse(split[3]);
+				var chance = float.Parse(split[3], CultureInfo.InvariantCulture);
 				return UnityEngine.Random.Range(0f, 1f) <= chance ? split[1] : split[2];
 		}
 		throw new Exception("No key for string request!");

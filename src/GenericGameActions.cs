@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 
@@ -204,7 +205,7 @@ public abstract class GenericGameActions
 
 	/// <summary>
 	/// Only bool, string, int, long, decimal, float and double parameters can be parsed from script
-	/// text; numbers are read with the current culture.
+	/// text; numbers are read with the invariant culture, so a dot is the decimal point.
 	/// </summary>
 	protected Func<string, object> GetTypeParser(Type type)
 	{
@@ -223,13 +224,13 @@ public abstract class GenericGameActions
 				return stringValue => long.Parse(stringValue);
 
 			case TypeCode.Decimal:
-				return stringValue => decimal.Parse(stringValue);
+				return stringValue => decimal.Parse(stringValue, CultureInfo.InvariantCulture);
 
 			case TypeCode.Single:
-				return stringValue => float.Parse(stringValue);
+				return stringValue => float.Parse(stringValue, CultureInfo.InvariantCulture);
 
 			case TypeCode.Double:
-				return stringValue => double.Parse(stringValue);
+				return stringValue => double.Parse(stringValue, CultureInfo.InvariantCulture);
 		}
 
 		throw new ArgumentException(string.Format("Unsupported '{0}' type mapping.", type.ToString()));

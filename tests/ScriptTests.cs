@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -39,6 +40,20 @@ public class ScriptTests
         return log.ToString();
     }
 
+    private static void InPolish(Action action)
+    {
+        var culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("pl-PL");
+        try
+        {
+            action();
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
+    }
+
     [Fact]
     public void DoRunsEveryLineInAnyCaseAndLogsTheFailingOnes()
     {
@@ -50,6 +65,9 @@ public class ScriptTests
         Assert.Contains("not found", errors);
         Assert.Contains("parameters missing", errors);
         Assert.Contains("Failed to parse value many", errors);
+
+        InPolish(() => TemporaryStaticGameActions.Do("ModifyStat health bob -2.5"));
+        Assert.Equal(87.5f, Bob.Health);
     }
 
     [Fact]
@@ -148,6 +166,7 @@ public class ScriptTests
         Assert.Equal("a", GameStringRequests.Get("a"));
         Assert.Equal("yes", GameStringRequests.Get("rand#yes#no#1"));
         Assert.Equal("no", GameStringRequests.Get("rand#yes#no#-1"));
+        InPolish(() => Assert.Equal("yes", GameStringRequests.Get("rand#yes#no#1.0")));
         Assert.Throws<Exception>(() => GameStringRequests.Get("b"));
     }
 

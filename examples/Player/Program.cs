@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 using UnityEngine;
@@ -53,7 +54,7 @@ public static class Player
                     Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), rest, true));
                     break;
                 case "mouse":
-                    Input.mousePosition = new Vector3(float.Parse(args[0]), float.Parse(args[1]));
+                    Input.mousePosition = new Vector3(float.Parse(args[0], CultureInfo.InvariantCulture), float.Parse(args[1], CultureInfo.InvariantCulture));
                     break;
                 case "type":
                     UnityEngine.Object.FindObjectOfType<InputField>().text = rest;
@@ -62,7 +63,7 @@ public static class Player
                     Named<Dropdown>(args[0]).value = int.Parse(args[1]);
                     break;
                 case "wait":
-                    for (var frame = 0; frame < Math.Round(float.Parse(rest) / FrameTime) && !Application.quitRequested; frame++)
+                    for (var frame = 0; frame < Math.Round(float.Parse(rest, CultureInfo.InvariantCulture) / FrameTime) && !Application.quitRequested; frame++)
                     {
                         Engine.Frame(FrameTime);
                     }
