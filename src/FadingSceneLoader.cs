@@ -49,9 +49,17 @@ public class FadingSceneLoader: MonoBehaviour
 		labelStyle.normal.textColor = Color.white;
 		loadingText = ManagerBase<LocalizationManager>.Instance.GetLocalizedString(LoadingTextLocalizationsKey);
 		// Every scene load starts a fade out, including loads this loader did not start.
-		SceneManager.sceneLoaded += delegate(Scene scene, LoadSceneMode loadMode) {
-			FadeOut();
-		};
+		SceneManager.sceneLoaded += OnSceneLoaded;
+	}
+
+	void OnDestroy()
+	{
+		SceneManager.sceneLoaded -= OnSceneLoaded;
+	}
+
+	void OnSceneLoaded(Scene scene, LoadSceneMode loadMode)
+	{
+		FadeOut();
 	}
 
 	void OnGUI()

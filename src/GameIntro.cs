@@ -47,7 +47,7 @@ public class GameIntro : MonoBehaviour {
                 CharactersPanel.SetActive(true);
             }
         }
-        else
+        else if (currentIndex == IntroEntriesCount)
         {
             // Past the last entry the intro ends by loading the game scene.
             Statics.IntroShown = true;
