@@ -47,7 +47,7 @@ public class FadingSceneLoader: MonoBehaviour
 		}
 		labelStyle = new GUIStyle { font = LoadingTextFont, fontSize = 24 };
 		labelStyle.normal.textColor = Color.white;
-		loadingText = ManagerBase<LocalizationManager>.Instance.GetLocalizedString(LoadingTextLocalizationsKey);
+		loadingText = LocalizationManager.Instance.GetLocalizedString(LoadingTextLocalizationsKey);
 		// Every scene load starts a fade out, including loads this loader did not start.
 		SceneManager.sceneLoaded += OnSceneLoaded;
 	}

@@ -38,11 +38,11 @@ public class GameActions: GenericGameActions
 		// The id "all", in any letter case, targets every character instead of one id.
 		if(characterId.ToLower() == "all")
 		{
-			ManagerBase<CharactersContainer>.Instance.ModifyStatForEveryone(statName, value);
+			CharactersContainer.Instance.ModifyStatForEveryone(statName, value);
 		}
 		else
 		{
-			ManagerBase<CharactersContainer>.Instance.ModifyStat(characterId, statName, value);
+			CharactersContainer.Instance.ModifyStat(characterId, statName, value);
 		}
 	}
 
@@ -76,11 +76,11 @@ public class GameActions: GenericGameActions
 		}
 		if(characterId.ToLower() == "all")
 		{
-			ManagerBase<CharactersContainer>.Instance.RegisterBuffForEveryone(new StatBuffDebuff(statName, valuePerTurn, forTurns, debuffStatusName));
+			CharactersContainer.Instance.RegisterBuffForEveryone(new StatBuffDebuff(statName, valuePerTurn, forTurns, debuffStatusName));
 		}
 		else
 		{
-			ManagerBase<CharactersContainer>.Instance.RegisterBuff(characterId, new StatBuffDebuff(statName, valuePerTurn, forTurns, debuffStatusName));
+			CharactersContainer.Instance.RegisterBuff(characterId, new StatBuffDebuff(statName, valuePerTurn, forTurns, debuffStatusName));
 		}
 	}
 
@@ -91,23 +91,23 @@ public class GameActions: GenericGameActions
 
 	public void Say(string characterId, string textId)
 	{
-		var text = ManagerBase<LocalizationManager>.Instance.GetLocalizedString(textId);
-		ManagerBase<CharactersContainer>.Instance.Say(characterId, text);
+		var text = LocalizationManager.Instance.GetLocalizedString(textId);
+		CharactersContainer.Instance.Say(characterId, text);
 	}
 
 	public void Travel(float meters)
 	{
-		ManagerBase<TravelManager>.Instance.Move(meters);
+		TravelManager.Instance.Move(meters);
 	}
 
 	public void TestDayCycle()
 	{
-		ManagerBase<TravelManager>.Instance.TestCycle();
+		TravelManager.Instance.TestCycle();
 	}
 
 	public void SetTime(int time)
 	{
-		ManagerBase<TravelManager>.Instance.SetTime(time);
+		TravelManager.Instance.SetTime(time);
 	}
 
 	#region Invokable checkers
@@ -130,12 +130,12 @@ public class GameActions: GenericGameActions
 
 	public bool InTeam(string characterId)
 	{
-		return ManagerBase<CharactersContainer>.Instance.InTeam(characterId);
+		return CharactersContainer.Instance.InTeam(characterId);
 	}
 
 	public bool IsAlive(string characterId)
 	{
-		return ManagerBase<CharactersContainer>.Instance.IsAlive(characterId);
+		return CharactersContainer.Instance.IsAlive(characterId);
 	}
 
 	/// <summary>
@@ -143,7 +143,7 @@ public class GameActions: GenericGameActions
 	/// </summary>
 	public bool IsDead(string characterId)
 	{
-		return InTeam(characterId) && !ManagerBase<CharactersContainer>.Instance.IsAlive(characterId);
+		return InTeam(characterId) && !CharactersContainer.Instance.IsAlive(characterId);
 	}
 
 	public bool CheckChance(float chance)
