@@ -21,10 +21,10 @@ public abstract class GenericGameActions
 
 	public GenericGameActions()
 	{
-		var methodsInfosn = this.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance);
+		var methodInfos = this.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance);
 		// The dispatch entry points are left out so a script cannot call them; overloads that
 		// share a name would make Add throw a duplicate key error.
-		var filteredMethods = methodsInfosn.Where(x => !GenericMethodNames.Contains(x.Name));
+		var filteredMethods = methodInfos.Where(x => !GenericMethodNames.Contains(x.Name));
 		foreach(var m in filteredMethods)
 		{
 			// Keys are lowercased to match CommandDescription.MethodName, so script names match in
@@ -186,8 +186,7 @@ public abstract class GenericGameActions
 
 		var result = new object[stringValues.Count()];
 
-		var index = 0;
-		for(index = 0; index < stringValues.Count(); index++)
+		for(var index = 0; index < stringValues.Count(); index++)
 		{
 			try
 			{

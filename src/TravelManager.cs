@@ -23,7 +23,7 @@ public class TravelManager : ManagerBase<TravelManager> {
     private float MoveSpeedPixelPerSecond { get { return MoveSpeedMPerHour * MetersToPixelsRatio / 3600; } }
     [SerializeField]
     private List<GameObject> fadedOut = new List<GameObject>();
-    private Animator randomBackgorundStuffAnimController;
+    private Animator randomBackgroundStuffAnimController;
     private DateTime currentTimeOfTheDay;
     private DateTime destinationTimeOfTheDay;
     private bool cycleIsRunning;
@@ -82,7 +82,7 @@ public class TravelManager : ManagerBase<TravelManager> {
     protected override void Awake()
     {
         travelBgImage = TravelBackGround.GetComponent<Image>();
-        randomBackgorundStuffAnimController = RandomBackgroundStuff.GetComponent<Animator>();
+        randomBackgroundStuffAnimController = RandomBackgroundStuff.GetComponent<Animator>();
         destinationTimeOfTheDay = new DateTime(2018, 1, 1, StartingTimeOfTheDay, 0, 0);
         currentTimeOfTheDay = destinationTimeOfTheDay;
         // Places sun, moon and background once at the start hour without waiting for the loop.
@@ -165,7 +165,7 @@ public class TravelManager : ManagerBase<TravelManager> {
         if(currentTimeOfTheDay.Hour >= 6 && currentTimeOfTheDay.Hour <= 18)
         {
             // Alpha rises from 0.1 at 6:00 and reaches 1 once the sun is within 270 of the centre.
-            bgAlpha = (float)(Math.Min(370 - Math.Abs(sunX), 100) / 100f);
+            bgAlpha = Math.Min(370 - Math.Abs(sunX), 100) / 100f;
         }
         SunObject.transform.localPosition = new Vector3(sunX, CalculateY(sunX));
         MoonObject.transform.localPosition = new Vector3(moonX, CalculateY(moonX));
@@ -193,11 +193,11 @@ public class TravelManager : ManagerBase<TravelManager> {
 
             if (UnityEngine.Random.value > 0.5)
             {
-                randomBackgorundStuffAnimController.SetTrigger("Birds");
+                randomBackgroundStuffAnimController.SetTrigger("Birds");
             }
             else
             {
-                randomBackgorundStuffAnimController.SetTrigger("Clouds");
+                randomBackgroundStuffAnimController.SetTrigger("Clouds");
             }
         }
     }
