@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The scene jobs, on the Player's own scenes, driven by input lines as the Player takes them.
+/// What each scene does, on the Player's own scenes, driven by input lines as the Player takes them.
 /// </summary>
 public class SceneTests
 {
